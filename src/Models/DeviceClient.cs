@@ -1,5 +1,6 @@
 using LansaNo.LinkTime.Tools.LinkTimeSetupTool.Entity;
 using System;
+using System.Configuration;
 using System.IO;
 using System.Net;
 using System.Net.Http;
@@ -27,12 +28,12 @@ namespace LansaNo.LinkTime.Tools.LinkTimeSetupTool.Models
         /// <summary>
         /// LINK-TIMEのIPアドレス
         /// </summary>
-        private const string DeviceIpAddress = "192.168.0.1";
+        private static readonly string DeviceIpAddress = ConfigurationManager.AppSettings["DeviceIpAddress"];
 
         /// <summary>
         /// LINK-TIMEのポート番号
         /// </summary>
-        private const int DeviceHttpPort = 80;
+        private static readonly int DeviceHttpPort = int.Parse(ConfigurationManager.AppSettings["DeviceHttpPort"]);
 
         /// <summary>
         /// リクエストタイムアウト秒数

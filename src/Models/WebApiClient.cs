@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Net;
 using System.Net.Http;
 using System.Runtime.Serialization.Json;
@@ -25,12 +26,12 @@ namespace LansaNo.LinkTime.Tools.LinkTimeSetupTool.Models
         /// <summary>
         /// LINK-TIME Cloud WEB API ホスト名
         /// </summary>
-        private const string WebApiHostName = "www.timeclock-cloud.example";
+        private static readonly string WebApiHostName = ConfigurationManager.AppSettings["WebApiHostName"];
 
         /// <summary>
         /// LINK-TIME Cloud WEB API ポート番号
         /// </summary>
-        private const int WebApiPort = 443;
+        private static readonly int WebApiPort = int.Parse(ConfigurationManager.AppSettings["WebApiPort"]);
 
         /// <summary>
         /// リクエストタイムアウト秒数

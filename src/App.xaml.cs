@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace LansaNo.LinkTime.Tools.LinkTimeSetupTool
+{
+    public partial class App : Application
+    {
+    }
+}
