@@ -9,7 +9,7 @@ using System.Text.Json.Nodes;
 
 const int ClockPort = 18080, GooglePort = 18081, CloudPort = 18443;
 
-var builder = WebApplication.CreateBuilder(new WebApplicationOptions { Args = args, ContentRootPath = AppContext.BaseDirectory });
+var builder = WebApplication.CreateBuilder(args);
 builder.WebHost.ConfigureKestrel(kestrel =>
 {
     kestrel.Listen(IPAddress.Loopback, ClockPort);
