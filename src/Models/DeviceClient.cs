@@ -101,8 +101,6 @@ namespace LansaNo.LinkTime.Tools.LinkTimeSetupTool.Models
                 // HTTPレスポンスが成功(200)のとき
                 if (httpResponseMessage != null && httpResponseMessage.StatusCode == HttpStatusCode.OK)
                 {
-                    // The response is disposed only on a 200 reply. Other replies are left for the
-                    // garbage collector.
                     using (httpResponseMessage)
                     {
                         // レスポンスの内容からストリームを取得
@@ -113,6 +111,7 @@ namespace LansaNo.LinkTime.Tools.LinkTimeSetupTool.Models
                 }
 
                 // Any status other than 200 gives the same null as an exception.
+                httpResponseMessage?.Dispose();
                 return null;
             }
             catch
@@ -160,17 +159,18 @@ namespace LansaNo.LinkTime.Tools.LinkTimeSetupTool.Models
                 }
 
                 // StringContentクラスにより、Jsonの内容から文字列コンテンツを生成
-                var content = new StringContent(requestJson, Encoding.UTF8, "application/json");
-
+                using (var content = new StringContent(requestJson, Encoding.UTF8, "application/json"))
                 // HTTPレスポンスゲット
-                var httpResponseMessage = httpClient.PostAsync(uriBulder.Uri, content).Result;
-                // HTTPレスポンスが成功(200)のとき
-                if (httpResponseMessage.StatusCode == HttpStatusCode.OK)
+                using (var httpResponseMessage = httpClient.PostAsync(uriBulder.Uri, content).Result)
                 {
-                    return true;
-                }
+                    // HTTPレスポンスが成功(200)のとき
+                    if (httpResponseMessage.StatusCode == HttpStatusCode.OK)
+                    {
+                        return true;
+                    }
 
-                return false;
+                    return false;
+                }
             }
             catch
             {
@@ -212,6 +212,7 @@ namespace LansaNo.LinkTime.Tools.LinkTimeSetupTool.Models
                     }
                 }
 
+                httpResponseMessage?.Dispose();
                 return null;
             }
             catch

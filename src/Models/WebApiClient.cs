@@ -53,8 +53,7 @@ namespace LansaNo.LinkTime.Tools.LinkTimeSetupTool.Models
         public static void Initialize()
         {
             // Both authentication methods use httpClient without a null check, so Initialize must
-            // run before them. Otherwise the NullReferenceException is caught and they return
-            // null.
+            // run before them. Otherwise they throw a NullReferenceException.
             if (httpClient != null)
             {
                 httpClient.Dispose();
@@ -79,8 +78,8 @@ namespace LansaNo.LinkTime.Tools.LinkTimeSetupTool.Models
         public static string AuthByMailAddress(string mailAddress, string password)
         {
             // Returns the value under "dummy" as a string only when the reply is 200 and "result"
-            // parses as the integer 1. Every other outcome, including exceptions, returns null, so
-            // callers cannot tell a rejected login from a network error.
+            // parses as the integer 1. Every other reply returns null. A network error, a timeout
+            // or a reply that does not parse is thrown to the caller, which shows it.
             try
             {
                 // URIビルダークラスのインスタンスを生成
@@ -104,10 +103,10 @@ namespace LansaNo.LinkTime.Tools.LinkTimeSetupTool.Models
 
                 // HTTPレスポンスゲット
                 var httpResponseMessage = httpClient.PostAsync(uriBuilder.Uri, content).Result;
-                // A non-200 reply returns before the using block, so that response is not disposed
-                // here.
+                // A non-200 reply returns before the using block, so that response is disposed here.
                 if (httpResponseMessage == null || httpResponseMessage.StatusCode != HttpStatusCode.OK)
                 {
+                    httpResponseMessage?.Dispose();
                     return null;
                 }
 
@@ -142,13 +141,14 @@ namespace LansaNo.LinkTime.Tools.LinkTimeSetupTool.Models
                         return null;
                     }
 
-                    // A JSON null here also throws inside ToString, and the caller receives null.
+                    // A JSON null here throws inside ToString, and the caller receives that exception.
                     return dictionary["dummy"].ToString();
                 }
             }
-            catch
+            catch (AggregateException ex)
             {
-                return null;
+                // .Result wraps the request's own exception
+                throw ex.GetBaseException();
             }
         }
 
@@ -158,8 +158,8 @@ namespace LansaNo.LinkTime.Tools.LinkTimeSetupTool.Models
         public static string AuthByGoogle(string openId)
         {
             // This sends the same "/user/exists" request as AuthByMailAddress, with auth_kind "2"
-            // and the openId in sns_id. It reads the reply under the same rules and returns the
-            // same null on any failure.
+            // and the openId in sns_id. It reads the reply and reports failures under the same
+            // rules.
             try
             {
                 // URIビルダークラスのインスタンスを生成
@@ -183,10 +183,10 @@ namespace LansaNo.LinkTime.Tools.LinkTimeSetupTool.Models
 
                 // HTTPレスポンスゲット
                 var httpResponseMessage = httpClient.PostAsync(uriBuilder.Uri, content).Result;
-                // A non-200 reply returns before the using block, so that response is not disposed
-                // here.
+                // A non-200 reply returns before the using block, so that response is disposed here.
                 if (httpResponseMessage == null || httpResponseMessage.StatusCode != HttpStatusCode.OK)
                 {
+                    httpResponseMessage?.Dispose();
                     return null;
                 }
 
@@ -224,9 +224,10 @@ namespace LansaNo.LinkTime.Tools.LinkTimeSetupTool.Models
                     return dictionary["dummy"].ToString();
                 }
             }
-            catch
+            catch (AggregateException ex)
             {
-                return null;
+                // .Result wraps the request's own exception
+                throw ex.GetBaseException();
             }
         }
 
