@@ -17,9 +17,11 @@ namespace LansaNo.LinkTime.Tools.LinkTimeSetupTool.Pages
         /// </summary>
         private bool isTaskRunning;
         /// <summary>
-        /// Set by Prev or Cancel to stop polling and to drop any result that arrives afterwards.
+        /// Cancelled by Prev or Cancel to stop polling and to drop any result that arrives
+        /// afterwards. Each showing of the page polls with a new one, so a task left running from
+        /// an earlier showing stays cancelled.
         /// </summary>
-        private bool isTaskCancel;
+        private CancellationTokenSource taskCancel = new CancellationTokenSource();
 
         public ConnectDevicePage()
         {
@@ -43,7 +45,7 @@ namespace LansaNo.LinkTime.Tools.LinkTimeSetupTool.Pages
 
         public bool OnPrev(MainWindow mainWindow)
         {
-            isTaskCancel = true;
+            taskCancel.Cancel();
             // Waits at most 30 × 100 ms = 3 s for the polling task to end, then goes back even if
             // it is still running.
             for (var i = 0; i < 30; i++) { if (!isTaskRunning) break; Thread.Sleep(100); }
@@ -52,13 +54,13 @@ namespace LansaNo.LinkTime.Tools.LinkTimeSetupTool.Pages
 
         public bool OnCancel(MainWindow mainWindow)
         {
-            isTaskCancel = true;
+            taskCancel.Cancel();
             return true;
         }
 
         public void OnShown(MainWindow mainWindow)
         {
-            isTaskCancel = false;
+            var taskCancel = this.taskCancel = new CancellationTokenSource();
             isTaskRunning = true;
 
             Task.Run(() =>
@@ -68,21 +70,21 @@ namespace LansaNo.LinkTime.Tools.LinkTimeSetupTool.Pages
                     DeviceData deviceData = null;
                     // Polls once a second. A null result means no data yet, and the loop runs
                     // until data arrives or cancel is set.
-                    while (!isTaskCancel)
+                    while (!taskCancel.IsCancellationRequested)
                     {
                         deviceData = DeviceClient.QueryDeviceData();
                         if (deviceData != null) break;
                         Thread.Sleep(1000);
                     }
                     // A result that arrives together with a cancel is discarded.
-                    if (isTaskCancel) return;
+                    if (taskCancel.IsCancellationRequested) return;
                     if (deviceData != null)
                     {
                         Application.Current.Dispatcher.Invoke(() =>
                         {
                             // Checked again on the UI thread, because cancel can be set between
                             // the check above and this dispatch.
-                            if (isTaskCancel) return;
+                            if (taskCancel.IsCancellationRequested) return;
                             SetupCondition.DeviceData = deviceData;
                             mainWindow.NavigateToNextPage();
                         });
