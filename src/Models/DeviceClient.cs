@@ -131,15 +131,15 @@ namespace LansaNo.LinkTime.Tools.LinkTimeSetupTool.Models
             try
             {
                 // URIビルダークラスのインスタンスを生成
-                var uriBulder = new UriBuilder();
+                var uriBuilder = new UriBuilder();
                 // リクエストアドレスを設定
-                uriBulder.Host = DeviceIpAddress;
+                uriBuilder.Host = DeviceIpAddress;
                 // リクエストアドレスのポート番号を設定
-                uriBulder.Port = DeviceHttpPort;
+                uriBuilder.Port = DeviceHttpPort;
                 // リクエストのスキーマを設定
-                uriBulder.Scheme = "http";
+                uriBuilder.Scheme = "http";
                 // リクエストのパスを設定
-                uriBulder.Path = "/";
+                uriBuilder.Path = "/";
 
                 // DataContractJsonSerializerにより、Jsonの内容からJsonのストリームを生成
                 string requestJson;
@@ -161,7 +161,7 @@ namespace LansaNo.LinkTime.Tools.LinkTimeSetupTool.Models
                 // StringContentクラスにより、Jsonの内容から文字列コンテンツを生成
                 using (var content = new StringContent(requestJson, Encoding.UTF8, "application/json"))
                 // HTTPレスポンスゲット
-                using (var httpResponseMessage = httpClient.PostAsync(uriBulder.Uri, content).Result)
+                using (var httpResponseMessage = httpClient.PostAsync(uriBuilder.Uri, content).Result)
                 {
                     // HTTPレスポンスが成功(200)のとき
                     if (httpResponseMessage.StatusCode == HttpStatusCode.OK)
