@@ -539,14 +539,14 @@ namespace LansaNo.LinkTime.Tools.LinkTimeSetupTool.Pages {
             #region モデルデータ更新
             // The model is written only after all four checks pass, so a rejected Next leaves the
             // stored device data unchanged.
-            var devideData = SetupCondition.DeviceData;
-            devideData.device.eland_name = deviceName;
+            var deviceData = SetupCondition.DeviceData;
+            deviceData.device.eland_name = deviceName;
             // The offset is in seconds east of GMT. For example, GMT+09:00 stores 32400 and
             // GMT-09:30 stores (-9*60-30)*60 = -34200.
-            devideData.device.timezone_offset_sec = timeZoneItem.Value;
+            deviceData.device.timezone_offset_sec = timeZoneItem.Value;
             // Only the area code goes to the device. The prefecture is not stored there and is
             // derived again from this code in OnShown.
-            devideData.device.area_code = areaItem.Value;
+            deviceData.device.area_code = areaItem.Value;
             SetupCondition.TimeZoneName = timeZoneItem.Name;
             // This display text joins the two names with a space, for example "東京都 東京地方(東京)".
             SetupCondition.WeatherAreaName = prefectureItem.Name + " " + areaItem.Name;
@@ -571,14 +571,14 @@ namespace LansaNo.LinkTime.Tools.LinkTimeSetupTool.Pages {
         /// return to this page shows the values last stored by OnNext.
         /// </summary>
         public void OnShown(MainWindow mainWindow) {
-            var devideData = SetupCondition.DeviceData;
-            DeviceNameTextBox.Text = devideData.device.eland_name;
+            var deviceData = SetupCondition.DeviceData;
+            DeviceNameTextBox.Text = deviceData.device.eland_name;
             NameValueData matchedItem = null;
             // The match is on the exact offset in seconds, so a stored value that is not one of
             // the listed offsets, such as 3600*9+60, matches nothing and falls back to the
             // default.
             foreach (var item in TimeZoneList) {
-                if (item.Value == devideData.device.timezone_offset_sec) {
+                if (item.Value == deviceData.device.timezone_offset_sec) {
                     matchedItem = item;
                     break;
                 }
@@ -604,7 +604,7 @@ namespace LansaNo.LinkTime.Tools.LinkTimeSetupTool.Pages {
             int matchedPrefecture = -1;
             foreach (var kvp in PrefectureAreaMap) {
                 foreach (var item in kvp.Value) {
-                    if (item.Value == devideData.device.area_code) {
+                    if (item.Value == deviceData.device.area_code) {
                         matchedPrefecture = kvp.Key;
                         break;
                     }
