@@ -76,15 +76,15 @@ namespace LansaNo.LinkTime.Tools.LinkTimeSetupTool.Pages {
       string password = "";
 
       if (this.SsidListSelectRadioButton.IsChecked.HasValue && this.SsidListSelectRadioButton.IsChecked.Value) {
-        var s = this.SsidComboBox.SelectedItem as SsidData;
-        if (s == null) {
+        var ssidData = this.SsidComboBox.SelectedItem as SsidData;
+        if (ssidData == null) {
           MessageBox.Show("SSIDを選択してください。", "info", MessageBoxButton.OK, MessageBoxImage.Information);
           return false;
         } else {
-          ssid = s.ssid;
+          ssid = ssidData.ssid;
           // Password is required only for a secured network from the list; open networks keep the
           // empty default, and free input never demands one.
-          if (s.secure != 0) {
+          if (ssidData.secure != 0) {
             password = this.PasswordListTextBox.Password;
             if (string.IsNullOrEmpty(password)) {
               MessageBox.Show("パスワードを入力してください。", "info", MessageBoxButton.OK, MessageBoxImage.Information);
@@ -159,9 +159,9 @@ namespace LansaNo.LinkTime.Tools.LinkTimeSetupTool.Pages {
           // The selection is read before the list is cleared, since clearing drops the selection;
           // with nothing selected the saved SSID is used instead.
           Application.Current.Dispatcher.Invoke(() => {
-            var device = this.SsidComboBox.SelectedItem as SsidData;
-            if (device != null) {
-              beforeSsid = device.ssid;
+            var ssidData = this.SsidComboBox.SelectedItem as SsidData;
+            if (ssidData != null) {
+              beforeSsid = ssidData.ssid;
             } else {
               beforeSsid = SetupCondition.DeviceData.ssid;
             }
@@ -180,7 +180,7 @@ namespace LansaNo.LinkTime.Tools.LinkTimeSetupTool.Pages {
           }
 
           Application.Current.Dispatcher.Invoke(() => {
-            SsidData selectedDeviceData = null;
+            SsidData selectedSsidData = null;
             List<string> loadedSsidList = new List<string>();
             foreach (var wifi in ssidList.ssids) {
               // Blank names, the device's own setup network name and repeated names are skipped;
@@ -223,13 +223,13 @@ namespace LansaNo.LinkTime.Tools.LinkTimeSetupTool.Pages {
 
                 // The first listed network is the default choice, replaced by the entry whose name
                 // matches the earlier selection.
-                if (selectedDeviceData == null || beforeSsid == wifi.ssid) {
-                  selectedDeviceData = wifi;
+                if (selectedSsidData == null || beforeSsid == wifi.ssid) {
+                  selectedSsidData = wifi;
                 }
               }
             }
 
-            this.SsidComboBox.SelectedItem = selectedDeviceData;
+            this.SsidComboBox.SelectedItem = selectedSsidData;
           });
 
         } catch (Exception ex) {
@@ -265,10 +265,10 @@ namespace LansaNo.LinkTime.Tools.LinkTimeSetupTool.Pages {
 
     private void SsidComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e) {
       try {
-        var s = this.SsidComboBox.SelectedItem as SsidData;
+        var ssidData = this.SsidComboBox.SelectedItem as SsidData;
         // With nothing selected or an open network, the password box is hidden, matching the check
         // in OnNext.
-        if (s == null || s.secure == 0) {
+        if (ssidData == null || ssidData.secure == 0) {
           this.SsidListSelectPasswordPanel.Visibility = System.Windows.Visibility.Collapsed;
         } else {
           this.SsidListSelectPasswordPanel.Visibility = System.Windows.Visibility.Visible;
